@@ -157,6 +157,7 @@ namespace FenriVia
                                     Directory.CreateDirectory(impPath.Substring(0, impPath.LastIndexOf("/")));
                             }
                             output.Close();
+                            File.Delete(path);
                             File.Move(path + tempText, path);
                         }
                         catch (Exception ex2)
