@@ -44,19 +44,21 @@ namespace FenriVia
                                 stream.Write(buffer, 0, buffer.Length);
                             }
                         }
-                        var response = (HttpWebResponse)request.GetResponse();
-                        if (response.StatusCode == HttpStatusCode.OK)
+                        using (var response = (HttpWebResponse)request.GetResponse())
                         {
-                            Stream stream = response.GetResponseStream();
-                            StreamReader reader = null;
-                            if (String.IsNullOrWhiteSpace(response.CharacterSet))
-                                reader = new StreamReader(stream);
-                            else reader = new StreamReader(stream, Encoding.GetEncoding(response.CharacterSet));
-                            webData = reader.ReadToEnd();
-                            webData = WebUtility.HtmlDecode(webData);
-                            data = webData;
-                            response.Close();
-                            reader.Close();
+                            if (response.StatusCode == HttpStatusCode.OK)
+                            {
+                                Stream stream = response.GetResponseStream();
+                                StreamReader reader = null;
+                                if (String.IsNullOrWhiteSpace(response.CharacterSet))
+                                    reader = new StreamReader(stream);
+                                else reader = new StreamReader(stream, Encoding.GetEncoding(response.CharacterSet));
+                                webData = reader.ReadToEnd();
+                                webData = WebUtility.HtmlDecode(webData);
+                                data = webData;
+                                response.Close();
+                                reader.Close();
+                            }
                         }
                         break;
                     }
@@ -133,7 +135,7 @@ namespace FenriVia
                                     Form1.f.pictureBox3.Width = progressBarOut;
                                 }));
                             }
-                            catch { break; }
+                            catch { }
 
                         }
                         try

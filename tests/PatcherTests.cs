@@ -101,6 +101,31 @@ namespace FenriVia
         }
 
         [Fact]
+        public void download_goes_on_when_the_window_is_gone()
+        {
+            Form1 form = window();
+            TcpListener server = new TcpListener(IPAddress.Loopback, 0);
+            server.Start();
+            ManualResetEvent closed = new ManualResetEvent(false);
+            new Thread(() =>
+            {
+                Socket s = server.AcceptSocket();
+                s.Send(Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Length: 2\r\n\r\n"));
+                closed.WaitOne();
+                s.Send(new byte[] { 97 });
+                while (form.downedsize == 0) Thread.Sleep(10);
+                s.Send(new byte[] { 98 });
+            }) { IsBackground = true }.Start();
+            Thread download = new Thread(() => data.DownloadFileAsync("http://127.0.0.1:" + ((IPEndPoint)server.LocalEndpoint).Port + "/", "a.txt"));
+            download.Start();
+            while (form.label1.Text == "") System.Windows.Forms.Application.DoEvents();
+            form.Dispose();
+            closed.Set();
+            download.Join();
+            Assert.Equal("ab", File.ReadAllText("a.txt"));
+        }
+
+        [Fact]
         public void patch_logs_when_the_server_is_away()
         {
             Form1 form = window();
