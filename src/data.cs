@@ -27,7 +27,7 @@ namespace FenriVia
                         try
                         {
                             ServicePointManager.ServerCertificateValidationCallback =
-                     new RemoteCertificateValidationCallback(AcceptAllCertifications);
+                     new RemoteCertificateValidationCallback(AcceptValidCertificates);
                         }
                         catch { }
 
@@ -78,7 +78,7 @@ namespace FenriVia
             return data;
         }
 
-        public static bool AcceptAllCertifications(object sender, X509Certificate certification, X509Chain chain, SslPolicyErrors sslPolicyErrors)
+        public static bool AcceptValidCertificates(object sender, X509Certificate certificate, X509Chain chain, SslPolicyErrors sslPolicyErrors)
         {
             return sslPolicyErrors == SslPolicyErrors.None;
         }
