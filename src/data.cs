@@ -99,9 +99,8 @@ namespace FenriVia
                 {
                     if (path.Contains("/"))
                     {
-                        string impPath1 = path;
-                        if (!Directory.Exists(impPath1.Substring(0, impPath1.LastIndexOf("/"))))
-                            Directory.CreateDirectory(impPath1.Substring(0, impPath1.LastIndexOf("/")));
+                        if (!Directory.Exists(path.Substring(0, path.LastIndexOf("/"))))
+                            Directory.CreateDirectory(path.Substring(0, path.LastIndexOf("/")));
                     }
                     using (FileStream output = new FileStream(path + tempText, FileMode.Append))
                     {
@@ -154,9 +153,8 @@ namespace FenriVia
                         {
                             if (path.Contains("/"))
                             {
-                                string impPath = path;
-                                if (!Directory.Exists(impPath.Substring(0, impPath.LastIndexOf("/"))))
-                                    Directory.CreateDirectory(impPath.Substring(0, impPath.LastIndexOf("/")));
+                                if (!Directory.Exists(path.Substring(0, path.LastIndexOf("/"))))
+                                    Directory.CreateDirectory(path.Substring(0, path.LastIndexOf("/")));
                             }
                             output.Close();
                             File.Delete(path);
