@@ -89,8 +89,6 @@ namespace FenriVia
             {
                 long gelen = 0;
                 long size = 0;
-                long boyut = 0;
-                long boyut2 = 0;
                 WebClient web = new WebClient();
                 Random rnd = new Random();
                 int ran = rnd.Next(0, 5000);
@@ -116,20 +114,18 @@ namespace FenriVia
                         {
                             output.Write(buffer, 0, bytesRead);
                             gelen += bytesRead;
-                            boyut2 = (int)gelen;
-                            boyut = (int)size;
                             Form1.f.downedsize += bytesRead;
-                            float percentage = (float)boyut2 / (float)boyut;
+                            float percentage = (float)gelen / size;
 
 
-                            downloadPercentage = (int)Math.Truncate((double)(percentage * 100f));
+                            downloadPercentage = (int)Math.Truncate(percentage * 100f);
 
                             try
                             {
                                 Form1.f.BeginInvoke(new Action(() =>
                                 {
                                     float totalPercent = ((float)Form1.f.downedsize / (float)Form1.f.allsize) * 100.0f;
-                                    int progressBarOut = (int)((float)(totalPercent / 100.0f) * (float)636.0f);
+                                    int progressBarOut = (int)(totalPercent / 100.0f * 636.0f);
                                     Form1.f.label2.Text = "%" + ((int)totalPercent).ToString();
                                     Form1.f.pictureBox3.Width = progressBarOut;
                                 }));
